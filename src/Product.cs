@@ -9,6 +9,9 @@ namespace Business
 {
     public partial class Product : BusinessObject<Product>
     {
+        private string _name;
+        private decimal _weight;
+
         // Constructor
         public Product()
         {
