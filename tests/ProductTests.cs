@@ -9,13 +9,12 @@ namespace Tests
     // One class, so that the tests never run in parallel.
     public class ProductTests
     {
-        private static Product Save(string name, decimal weight)
+        private static void Save(string name, decimal weight)
         {
             Product product = new Product();
             product.Name = name;
             product.Weight = weight;
             product.Save();
-            return product;
         }
 
         // Read through a new session, so the values come from the database.
