@@ -67,9 +67,9 @@ namespace Business
                 // nested inside it.
                 InnerTransaction();
 
-                 // Reached only if both saves and the inner block returned without throwing, so
-                 // the outer block is marked valid only after all the work has succeeded.
-                 tb.IsValid = true;
+                // Reached only if both saves and the inner block returned without throwing, so
+                // the outer block is marked valid only after all the work has succeeded.
+                tb.IsValid = true;
             }
         }
 
